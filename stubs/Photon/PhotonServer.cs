@@ -1,0 +1,56 @@
+// Stand-in for the Photon cloud server, in process: it holds the rooms and their players. Its public calls are
+// stand-in only: the host and the tests play the other clients with them.
+using System.Collections.Generic;
+using System.Linq;
+using Photon.Realtime;
+
+namespace Photon.Pun
+{
+    public static class PhotonServer
+    {
+        internal static Dictionary<string, Room> rooms = new Dictionary<string, Room>();
+
+        // A room that another client made; that client is its master (actor 1).
+        public static Room AddRoom(string roomName)
+        {
+            var room = new Room(roomName);
+            room.Add(new Player());
+            rooms[roomName] = room;
+            ListRooms();
+            return room;
+        }
+
+        // A remote player joins the local player's room.
+        public static Player Join(string nickName)
+        {
+            Player player = PhotonNetwork.CurrentRoom.Add(new Player { NickName = nickName });
+            PhotonNetwork.Callback(c => c.OnPlayerEnteredRoom(player));
+            return player;
+        }
+
+        public static void Leave(Player player)
+        {
+            PhotonNetwork.CurrentRoom.players.Remove(player.ActorNumber);
+            PhotonNetwork.Callback(c => c.OnPlayerLeftRoom(player));
+        }
+
+        public static void Reset()
+        {
+            rooms.Clear();
+            PhotonNetwork.IsConnected = false;
+            PhotonNetwork.LocalPlayer = new Player();
+            PhotonNetwork.CurrentRoom = null;
+            PhotonNetwork.inLobby = false;
+            PhotonNetwork.Prefabs.Clear();
+            PhotonNetwork.PhotonServerSettings = new ServerSettings();
+        }
+
+        internal static void ListRooms()
+        {
+            if (PhotonNetwork.inLobby)
+            {
+                PhotonNetwork.Callback(c => c.OnRoomListUpdate(rooms.Values.Cast<RoomInfo>().ToList()));
+            }
+        }
+    }
+}
