@@ -95,4 +95,255 @@ public class GameTests : Scene
         Assert.False(left == null);
         Assert.Contains("missing CharacterController2D", log.ToString());
     }
+
+    [Fact]
+    public void ChestOpensOnceAndSpawnsPotionsApart()
+    {
+        GameObject chest = Make("Chest");
+        Box(chest, true);
+        Animator animator = Add<Animator>(chest);
+        Add<OpenChest>(chest, c => { c.healthPotionPrefab = Prefab("Potion", "Potion"); c.numHealthPotions = 3; c.spawnDelay = 0.5f; });
+        GameObject player = Make("Player", 0, 0, "Player");
+        Box(player, false);
+        Engine.Frame();
+        Assert.True(animator.GetBool("isOpen"));
+        Assert.Equal(1, Count("Potion"));
+        Engine.Run(24);
+        Assert.Equal(1, Count("Potion"));
+        Engine.Run(2);
+        Assert.Equal(2, Count("Potion"));
+        player.transform.position = new Vector3(5, 0);
+        Engine.Frame();
+        player.transform.position = new Vector3(0, 0);
+        Engine.Run(100);
+        Assert.Equal(3, Count("Potion"));
+    }
+
+    [Fact]
+    public void PotionShopTogglesInRangeAndSellsForCoins()
+    {
+        GameManager game = Add<GameManager>(Make("GameManager"), g => g.coins = 15);
+        Text potionText = Add<Text>(Make("PotionText"));
+        Add<UIManager>(Make("UIManager"), u => u.potionText = potionText);
+        GameObject panel = Make("Panel");
+        GameObject shop = Make("Shop");
+        Box(shop, true, 2, 2);
+        HealthPotionStore store = Add<HealthPotionStore>(shop, s => { s.potionShopUI = panel; s.potionCost = 10; });
+        GameObject player = Make("Player", 5, 0, "Player");
+        Box(player, false);
+        Engine.Frame();
+        Assert.False(panel.activeSelf);
+        Input.Press(KeyCode.E);
+        Engine.Frame();
+        Assert.False(panel.activeSelf);
+
+        player.transform.position = new Vector3(0, 0);
+        Input.Press(KeyCode.E);
+        Engine.Frame();
+        Assert.True(panel.activeSelf);
+        store.BuyPotion();
+        Assert.Equal((5, 1, " 1"), (game.coins, game.healthPotions, potionText.text));
+        store.BuyPotion();
+        Assert.Equal((5, 1), (game.coins, game.healthPotions));
+        Input.Press(KeyCode.E);
+        Engine.Frame();
+        Assert.False(panel.activeSelf);
+
+        Input.Press(KeyCode.E);
+        Engine.Frame();
+        player.transform.position = new Vector3(5, 0);
+        Engine.Frame();
+        Assert.False(panel.activeSelf);
+    }
+
+    static GameObject Weapon(string tag, int index)
+    {
+        GameObject prefab = Prefab(tag, tag);
+        Add<Weapon>(prefab, w => w.weaponIndex = index);
+        return prefab;
+    }
+
+    [Fact]
+    public void WeaponShopSellsToTheHolderForCoins()
+    {
+        GameObject sword = Weapon("Sword", 0), bow = Weapon("Bow", 1);
+        GameManager game = Add<GameManager>(Make("GameManager"), g => { g.coins = 25; g.weaponPrefabs = new[] { sword, bow }; });
+        WeaponHolder holder = Add<WeaponHolder>(Make("WeaponHolder"));
+        WeaponShop shop = Add<WeaponShop>(Make("WeaponShop"), s => { s.swordPrefab = sword; s.bowPrefab = bow; s.swordPrice = 20; s.bowPrice = 10; });
+        GameObject panel = Make("Panel");
+        GameObject counter = Make("Counter");
+        Box(counter, true);
+        Add<WeaponShopInteraction>(counter, w => w.weaponShopUI = panel);
+        GameObject player = Make("Player", 5, 0, "Player");
+        Box(player, false);
+        Engine.Frame();
+        Input.Press(KeyCode.E);
+        Engine.Frame();
+        Assert.False(panel.activeSelf);
+        player.transform.position = new Vector3(0, 0);
+        Input.Press(KeyCode.E);
+        Engine.Frame();
+        Assert.True(panel.activeSelf);
+
+        shop.BuyBow();
+        Assert.Equal(15, game.coins);
+        Assert.Equal("Bow", holder.GetCurrentWeapon().tag);
+        Assert.Equal(new[] { 1 }, game.weaponIndices);
+        shop.BuySword();
+        Assert.Equal(15, game.coins);
+        Assert.Equal(new[] { 1 }, game.weaponIndices);
+
+        player.transform.position = new Vector3(5, 0);
+        Engine.Frame();
+        Assert.False(panel.activeSelf);
+    }
+
+    [Fact]
+    public void HolderEquipsFirstSavedWeaponSwitchesReplacesAppendsAndEmpties()
+    {
+        GameManager game = Add<GameManager>(Make("GameManager"), g =>
+        {
+            g.weaponPrefabs = new[] { Weapon("Sword", 0), Weapon("Bow", 1) };
+            g.weaponIndices = new[] { 1, 7, 0 };
+        });
+        WeaponHolder holder = Add<WeaponHolder>(Make("WeaponHolder"));
+        Engine.Frame();
+        Assert.Equal("Bow", holder.GetCurrentWeapon().tag);
+        Input.Press(KeyCode.Alpha2);
+        Engine.Frame();
+        Assert.Equal("Sword", holder.GetCurrentWeapon().tag);
+        Input.Press(KeyCode.Alpha1);
+        Engine.Frame();
+        Assert.Equal("Bow", holder.GetCurrentWeapon().tag);
+
+        holder.AddWeapon(game.weaponPrefabs[0]);
+        Engine.Frame();
+        Assert.Equal(2, Count("Sword") + Count("Bow"));
+        Assert.Equal(new[] { 1, 0 }, game.weaponIndices);
+        holder.AddWeapon(Weapon("Axe", 2));
+        Assert.Equal("Axe", holder.GetCurrentWeapon().tag);
+        Assert.Equal(new[] { 1, 0, 2 }, game.weaponIndices);
+
+        holder.RemoveAllWeapons();
+        Engine.Frame();
+        Assert.Null(holder.GetComponentInChildren<Weapon>());
+        Assert.Equal(new[] { 1, 0, 2 }, game.weaponIndices);
+    }
+
+    [Fact]
+    public void SwitchWeaponMakesAFreshChild()
+    {
+        GameObject owner = Make("Player");
+        Add<SwitchWeapon>(owner, s => { s.swordPrefab = Prefab("Sword", "Sword"); s.bowPrefab = Prefab("Bow", "Bow"); });
+        Input.Press(KeyCode.Alpha1);
+        Engine.Frame();
+        GameObject sword = GameObject.FindGameObjectWithTag("Sword");
+        Assert.Equal(owner.transform, sword.transform.parent);
+        Input.Press(KeyCode.Alpha2);
+        Engine.Frame();
+        Assert.True(sword == null);
+        GameObject bow = GameObject.FindGameObjectWithTag("Bow");
+        Input.Press(KeyCode.Alpha2);
+        Engine.Frame();
+        Assert.True(bow == null);
+        Assert.Equal(owner.transform, GameObject.FindGameObjectWithTag("Bow").transform.parent);
+    }
+
+    [Fact]
+    public void PickUpFillsFirstFreeSlotAndStaysWhenFull()
+    {
+        GameObject player = Make("Player", 0, 0, "Player");
+        Box(player, false);
+        GameObject[] slots = { Make("Slot0"), Make("Slot1") };
+        InventoryUI inventory = Add<InventoryUI>(player, i => { i.slots = slots; i.isFull = new[] { true, false }; });
+        GameObject Item() { GameObject g = Make("Item", 5); Box(g, true); Add<PickUp>(g, p => p.itemButton = Prefab("Button", "Button")); return g; }
+        GameObject first = Item(), second = Item();
+        Engine.Frame();
+        first.transform.position = new Vector3(0, 0);
+        Engine.Frame();
+        Assert.True(first == null);
+        Assert.Equal(new[] { true, true }, inventory.isFull);
+        Assert.Equal(slots[1].transform, GameObject.FindGameObjectWithTag("Button").transform.parent);
+        second.transform.position = new Vector3(0, 0);
+        Engine.Frame();
+        Assert.False(second == null);
+        Assert.Equal(1, Count("Button"));
+    }
+
+    [Fact]
+    public void DoorLoadsTargetSceneOnlyInRange()
+    {
+        SceneManager.scenesInBuild.Add("Level2");
+        GameObject door = Make("Door");
+        Box(door, true);
+        Add<OpenDoor>(door, d => d.targetScene = "Level2");
+        GameObject player = Make("Player", 5, 0, "Player");
+        Box(player, false);
+        Input.Press(KeyCode.E);
+        Engine.Frame();
+        Assert.Equal("", SceneManager.GetActiveScene().name);
+        player.transform.position = new Vector3(0, 0);
+        Input.Press(KeyCode.E);
+        Engine.Frame();
+        Assert.Equal("Level2", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void ReturnToLobbyLoadsItAndResetsHealthButNotAnUnbuiltScene()
+    {
+        SceneManager.scenesInBuild.Add("Lobby");
+        SceneManager.sceneLoaded += (scene, mode) => Add<LobbyManager>(Make("LobbyManager"));
+        CharacterController2D player = Player(0, 0);
+        Object.DontDestroyOnLoad(player);
+        ReturnToLobby back = Add<ReturnToLobby>(Make("Back"), r => r.sceneName = "Lobby");
+        Engine.Frame();
+        player.TakeDamage(40);
+        back.GoToLobby();
+        Engine.Run(2);
+        Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
+        Assert.Equal(100, player.GetCurrentHealth());
+
+        back.sceneName = "Nowhere";
+        back.GoToLobby();
+        Engine.Frame();
+        Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
+        Assert.Contains("'Nowhere' couldn't be loaded", log.ToString());
+    }
+
+    [Fact]
+    public void HudShowsCoinsPotionsAndHealth()
+    {
+        GameManager game = Add<GameManager>(Make("GameManager"), g => { g.coins = 7; g.healthPotions = 2; });
+        UIManager hud = Add<UIManager>(Make("UIManager"), u =>
+        {
+            u.coinText = Add<Text>(Make("CoinText"));
+            u.potionText = Add<Text>(Make("PotionText"));
+            u.healthSlider = Add<Slider>(Make("HealthSlider"));
+        });
+        CharacterController2D player = Player(0, 0);
+        Engine.Frame();
+        Assert.Equal((" 7", " 2", 100f, 100f), (hud.coinText.text, hud.potionText.text, hud.healthSlider.value, hud.healthSlider.maxValue));
+        game.coins = 9;
+        player.TakeDamage(30);
+        Engine.Frame();
+        Assert.Equal((" 9", 70f), (hud.coinText.text, hud.healthSlider.value));
+    }
+
+    [Fact]
+    public void ProjectileFliesDamagesAControllerAndExpires()
+    {
+        CharacterController2D player = Player(0, 0);
+        Box(Make("Crate", 2), false);
+        GameObject Shot(float x, Vector3 right) { GameObject g = Make("Shot", x); g.transform.right = right; Box(g, true, 0.2f, 0.2f); Add<Projectile>(g); return g; }
+        GameObject hit = Shot(3, Vector3.left), miss = Shot(30, Vector3.right);
+        Engine.Run(8);
+        Assert.True(hit != null);
+        Assert.True(hit.transform.position.x < 2);
+        Engine.Run(10);
+        Assert.True(hit == null);
+        Assert.Equal(90, player.GetCurrentHealth());
+        Assert.True(miss.transform.position.x > 33);
+        Engine.Run(90);
+        Assert.True(miss == null);
+    }
 }
