@@ -211,14 +211,16 @@ public class GameTests : Scene
         Assert.Equal("Bow", holder.GetCurrentWeapon().tag);
         Input.Press(KeyCode.Alpha2);
         Engine.Frame();
-        Assert.Equal("Sword", holder.GetCurrentWeapon().tag);
+        GameObject oldSword = holder.GetCurrentWeapon();
+        Assert.Equal("Sword", oldSword.tag);
         Input.Press(KeyCode.Alpha1);
         Engine.Frame();
         Assert.Equal("Bow", holder.GetCurrentWeapon().tag);
 
         holder.AddWeapon(game.weaponPrefabs[0]);
         Engine.Frame();
-        Assert.Equal(2, Count("Sword") + Count("Bow"));
+        Assert.True(oldSword == null);
+        Assert.Equal("Sword", holder.GetCurrentWeapon().tag);
         Assert.Equal(new[] { 1, 0 }, game.weaponIndices);
         holder.AddWeapon(Weapon("Axe", 2));
         Assert.Equal("Axe", holder.GetCurrentWeapon().tag);
