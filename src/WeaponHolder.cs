@@ -22,9 +22,8 @@ public class WeaponHolder : MonoBehaviour
         // Initialize the current weapon index to the loaded weapon index
         if (GameManager.Instance.weaponIndices.Length > 0)
         {
-            // A saved prefab index is used here as an array position; SwitchWeapon ignores it if
-            // out of range.
-            currentWeaponIndex = GameManager.Instance.weaponIndices[0];
+            // After LoadWeapons the first saved weapon sits at array position 0.
+            currentWeaponIndex = 0;
             SwitchWeapon(currentWeaponIndex);
         }
     }
