@@ -348,4 +348,107 @@ public class GameTests : Scene
         Engine.Run(90);
         Assert.True(miss == null);
     }
+
+    [Fact]
+    public void MiniBossPatrolsShootsInRangeDiesAndDrawsGizmos()
+    {
+        GameObject player = Make("Player", 1, 30, "Player");
+        GameObject pointA = Make("A", 0), pointB = Make("B", 4), shot = Prefab("Shot", "Shot");
+        Add<Rigidbody2D>(shot);
+        GameObject boss = Make("Boss", 1);
+        Rigidbody2D body = Add<Rigidbody2D>(boss);
+        Box(boss, false);
+        Animator animator = Add<Animator>(boss);
+        MiniBossMovement movement = Add<MiniBossMovement>(boss, m =>
+        {
+            m.pointA = pointA;
+            m.pointB = pointB;
+            m.speed = 5;
+            m.projectilePrefab = shot;
+            m.projectileSpeed = 8;
+            m.projectileCooldown = 0.2f;
+            m.detectionRange = 6;
+        });
+        MiniBossSkull skull = Add<MiniBossSkull>(boss, s => { s.animator = animator; s.minibossMovement = movement; s.maxHealth = 20; s.dropChance = 1; s.itemPrefab = Prefab("Item", "Item"); });
+        Engine.Run(30);
+        Assert.Equal(-1, boss.transform.localScale.x);
+        Assert.Equal(-5, body.velocity.x);
+        Engine.Run(60);
+        Assert.Equal(1, boss.transform.localScale.x);
+        Assert.Equal(0, Count("Shot"));
+
+        player.transform.position = boss.transform.position + new Vector3(0, 3);
+        Engine.Run(12);
+        GameObject fired = GameObject.FindGameObjectWithTag("Shot");
+        Assert.Equal(8, fired.GetComponent<Rigidbody2D>().velocity.y, 0.5f);
+
+        int deaths = 0;
+        skull.OnDeath += () => deaths++;
+        skull.TakeDamage(5);
+        Assert.True(animator.GetBool("Hurt"));
+        skull.TakeDamage(15);
+        Assert.Equal((1, false, false), (deaths, movement.enabled, boss.GetComponent<Collider2D>().enabled));
+        Assert.Equal(Vector2.zero, body.velocity);
+        Assert.Equal(1, Count("Item"));
+
+        Engine.DrawGizmos();
+        Assert.Equal(new[] { "WireSphere", "WireSphere", "Line", "WireSphere" }, Gizmos.drawn.Select(d => d.shape));
+        Assert.Equal((6f, Color.red), (Gizmos.drawn[3].radius, Gizmos.drawn[3].color));
+        Assert.Equal(Color.white, Gizmos.drawn[2].color);
+    }
+
+    [Fact]
+    public void RedSkullTurnsAndFiresTowardPlayerAtFireRateAndDies()
+    {
+        GameObject player = Make("Player", -3, 0, "Player");
+        PlayerManager players = Add<PlayerManager>(Make("PlayerManager"));
+        GameObject skull = Make("Skull");
+        Box(skull, false);
+        Animator animator = Add<Animator>(skull);
+        Transform spawnPoint = Make("SpawnPoint", 0.5f, 0, parent: skull.transform).transform;
+        RedSkull red = Add<RedSkull>(skull, r =>
+        {
+            r.animator = animator;
+            r.playerManager = players;
+            r.projectilePrefab = Prefab("Shot", "Shot");
+            r.projectileSpawnPoint = spawnPoint;
+            r.maxHealth = 20;
+            r.dropChance = 0;
+            r.itemPrefab = Prefab("Item", "Item");
+        });
+        Engine.Frame();
+        Assert.Equal(-1, skull.transform.localScale.x);
+        Assert.True(GameObject.FindGameObjectWithTag("Shot").transform.right.x < 0);
+        Engine.Run(24);
+        Assert.Equal(1, Count("Shot"));
+        Engine.Run(2);
+        Assert.Equal(2, Count("Shot"));
+        player.transform.position = new Vector3(-10, 0);
+        Engine.Run(50);
+        Assert.Equal(2, Count("Shot"));
+
+        red.SetDirection(new Vector2(0, 1));
+        Assert.Equal(1, skull.transform.right.y, 3);
+        int deaths = 0;
+        red.OnDeath += () => deaths++;
+        red.TakeDamage(20);
+        Assert.Equal((1, true, false, false), (deaths, animator.GetBool("isDead"), skull.GetComponent<Collider2D>().enabled, red.enabled));
+        Assert.Equal(0, Count("Item"));
+    }
+
+    [Fact]
+    public void ParallaxFollowsCameraAndLeapfrogs()
+    {
+        GameObject cam = Make("Camera");
+        GameObject layer = Make("Layer", 0, 2);
+        Add<SpriteRenderer>(layer, s => s.size = new Vector2(20, 10));
+        Add<Parallax>(layer, p => { p.cam = cam; p.parallaxEffect = 0.5f; });
+        Engine.Frame();
+        cam.transform.position = new Vector3(10, 0);
+        Engine.Frame();
+        Assert.Equal(new Vector3(5, 2), layer.transform.position);
+        cam.transform.position = new Vector3(50, 0);
+        Engine.Run(2);
+        Assert.Equal(45, layer.transform.position.x);
+    }
 }
