@@ -81,20 +81,19 @@ public class RedSkull : MonoBehaviour
                 // Calculate the direction to the player
                 Vector3 direction = (player.position - transform.position).normalized;
 
-                // Set the projectile direction based on the player's position
-                Vector3 projectileDirection = facingRight ? Vector3.right : Vector3.left;
-
                 // Rotate and flip the projectile spawn point based on the direction
                 if (direction.x < 0 && facingRight)
                 {
-                    // projectileDirection was taken before these flips, so it reflects facing at
-                    // the start of this shot. Only the x sign of the offset to the player matters.
+                    // Only the x sign of the offset to the player matters.
                     Flip();
                 }
                 else if (direction.x > 0 && !facingRight)
                 {
                     Flip();
                 }
+
+                // Set the projectile direction from the facing after the turn, toward the player
+                Vector3 projectileDirection = facingRight ? Vector3.right : Vector3.left;
 
                 // Set the projectile's rotation
                 projectile.transform.right = projectileDirection;
