@@ -10,6 +10,9 @@ namespace Photon.Pun
     {
         internal static Dictionary<string, Room> rooms = new Dictionary<string, Room>();
 
+        // The RPCs that this client sent for the other clients (to: null for all of them), as the server relays them.
+        public static List<(Player to, string method, object[] parameters)> sent = new List<(Player, string, object[])>();
+
         // A room that another client made; that client is its master (actor 1).
         public static Room AddRoom(string roomName)
         {
@@ -37,6 +40,7 @@ namespace Photon.Pun
         public static void Reset()
         {
             rooms.Clear();
+            sent.Clear();
             PhotonNetwork.IsConnected = false;
             PhotonNetwork.LocalPlayer = new Player();
             PhotonNetwork.CurrentRoom = null;

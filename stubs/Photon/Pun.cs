@@ -109,6 +109,7 @@ namespace Photon.Pun
 
         public void RPC(string methodName, RpcTarget target, params object[] parameters)
         {
+            PhotonServer.sent.Add((null, methodName, parameters));
             if (target != RpcTarget.Others)
             {
                 Execute(methodName, parameters);
@@ -120,6 +121,10 @@ namespace Photon.Pun
             if (targetPlayer.IsLocal)
             {
                 Execute(methodName, parameters);
+            }
+            else
+            {
+                PhotonServer.sent.Add((targetPlayer, methodName, parameters));
             }
         }
 
