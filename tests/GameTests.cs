@@ -125,32 +125,32 @@ public class GameTests : Scene
         GameManager game = Add<GameManager>(Make("GameManager"), g => g.coins = 15);
         Text potionText = Add<Text>(Make("PotionText"));
         Add<UIManager>(Make("UIManager"), u => u.potionText = potionText);
-        GameObject panel = Make("Panel");
-        GameObject shop = Make("Shop");
-        Box(shop, true, 2, 2);
+        GameObject panel = Make("Panel"), shop = Make("Shop");
         HealthPotionStore store = Add<HealthPotionStore>(shop, s => { s.potionShopUI = panel; s.potionCost = 10; });
-        GameObject player = Make("Player", 5, 0, "Player");
-        Box(player, false);
-        Engine.Frame();
-        Assert.False(panel.activeSelf);
-        Input.Press(KeyCode.E);
-        Engine.Frame();
-        Assert.False(panel.activeSelf);
-
-        player.transform.position = new Vector3(0, 0);
-        Input.Press(KeyCode.E);
-        Engine.Frame();
-        Assert.True(panel.activeSelf);
+        PanelTogglesInRange(shop, panel);
         store.BuyPotion();
         Assert.Equal((5, 1, " 1"), (game.coins, game.healthPotions, potionText.text));
         store.BuyPotion();
         Assert.Equal((5, 1), (game.coins, game.healthPotions));
+    }
+
+    // E toggles the panel only while the player stands in the shop's trigger, and leaving closes it.
+    static void PanelTogglesInRange(GameObject shop, GameObject panel)
+    {
+        Box(shop, true, 2, 2);
+        GameObject player = Make("Player", 5, 0, "Player");
+        Box(player, false);
+        Engine.Frame();
         Input.Press(KeyCode.E);
         Engine.Frame();
         Assert.False(panel.activeSelf);
-
-        Input.Press(KeyCode.E);
-        Engine.Frame();
+        player.transform.position = new Vector3(0, 0);
+        foreach (bool open in new[] { true, false, true })
+        {
+            Input.Press(KeyCode.E);
+            Engine.Frame();
+            Assert.Equal(open, panel.activeSelf);
+        }
         player.transform.position = new Vector3(5, 0);
         Engine.Frame();
         Assert.False(panel.activeSelf);
@@ -170,21 +170,9 @@ public class GameTests : Scene
         GameManager game = Add<GameManager>(Make("GameManager"), g => { g.coins = 25; g.weaponPrefabs = new[] { sword, bow }; });
         WeaponHolder holder = Add<WeaponHolder>(Make("WeaponHolder"));
         WeaponShop shop = Add<WeaponShop>(Make("WeaponShop"), s => { s.swordPrefab = sword; s.bowPrefab = bow; s.swordPrice = 20; s.bowPrice = 10; });
-        GameObject panel = Make("Panel");
-        GameObject counter = Make("Counter");
-        Box(counter, true);
+        GameObject panel = Make("Panel"), counter = Make("Counter");
         Add<WeaponShopInteraction>(counter, w => w.weaponShopUI = panel);
-        GameObject player = Make("Player", 5, 0, "Player");
-        Box(player, false);
-        Engine.Frame();
-        Input.Press(KeyCode.E);
-        Engine.Frame();
-        Assert.False(panel.activeSelf);
-        player.transform.position = new Vector3(0, 0);
-        Input.Press(KeyCode.E);
-        Engine.Frame();
-        Assert.True(panel.activeSelf);
-
+        PanelTogglesInRange(counter, panel);
         shop.BuyBow();
         Assert.Equal(15, game.coins);
         Assert.Equal("Bow", holder.GetCurrentWeapon().tag);
@@ -192,10 +180,6 @@ public class GameTests : Scene
         shop.BuySword();
         Assert.Equal(15, game.coins);
         Assert.Equal(new[] { 1 }, game.weaponIndices);
-
-        player.transform.position = new Vector3(5, 0);
-        Engine.Frame();
-        Assert.False(panel.activeSelf);
     }
 
     [Fact]

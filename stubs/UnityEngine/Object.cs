@@ -22,7 +22,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Engine.destroying.Add(obj);
 
-        public static void DontDestroyOnLoad(Object target) => Owner(target).transform.root.gameObject.kept = true;
+        public static void DontDestroyOnLoad(Object target) => GameObjectOf(target).transform.root.gameObject.kept = true;
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
@@ -35,16 +35,16 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
 
         public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object =>
-            Copy(original, parent, t => { if (instantiateInWorldSpace) t.position = Owner(original).transform.position; });
+            Copy(original, parent, t => { if (instantiateInWorldSpace) t.position = GameObjectOf(original).transform.position; });
 
-        internal static GameObject Owner(Object o) => o as GameObject ?? ((Component)o).gameObject;
+        internal static GameObject GameObjectOf(Object o) => o as GameObject ?? ((Component)o).gameObject;
 
         // Copies the hierarchy as Unity serializes it: public and [SerializeField] fields, with references into the
         // copied hierarchy re-pointed at the copy; the copy is awoken at once when it is active in the scene.
         static T Copy<T>(T original, Transform parent, Action<Transform> place) where T : Object
         {
             var map = new Dictionary<Object, Object>();
-            GameObject copy = CopyTree(Owner(original), map);
+            GameObject copy = CopyTree(GameObjectOf(original), map);
             foreach (var pair in map.Where(p => p.Key is Component))
             {
                 CopyFields(pair.Key, pair.Value, map);
@@ -80,7 +80,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsNotSerialized)
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly)
                     {
                         f.SetValue(copy, Remap(f.GetValue(source), map));
                     }
