@@ -54,17 +54,9 @@ namespace UnityEngine
                 {
                     jobs.Remove(job);
                 }
-                else if (Time.frameCount >= job.from && Time.time >= job.at)
+                else if (Time.frameCount >= job.from && Time.time >= job.at && !Run(job))
                 {
-                    if (job.routine == null)
-                    {
-                        job.owner.Send(job.method);
-                        job.at += job.rate;
-                    }
-                    if (job.routine != null ? !Step(job) : job.rate <= 0)
-                    {
-                        jobs.Remove(job);
-                    }
+                    jobs.Remove(job);
                 }
             }
             Input.Clear();
@@ -122,6 +114,18 @@ namespace UnityEngine
             {
                 jobs.Add(job);
             }
+        }
+
+        // Runs a job that is due; false once it is done.
+        static bool Run(Job job)
+        {
+            if (job.routine != null)
+            {
+                return Step(job);
+            }
+            job.owner.Send(job.method);
+            job.at += job.rate;
+            return job.rate > 0;
         }
 
         // Runs a coroutine to its next yield: null waits a frame, WaitForSeconds its time.
