@@ -49,7 +49,7 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() where T : class =>
             !activeInHierarchy ? null : GetComponent<T>() ?? transform.children.Select(c => c.gameObject.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
 
-        static IEnumerable<GameObject> Live => all.Where(g => g.InScene && g.activeInHierarchy).ToList();
+        internal static IEnumerable<GameObject> Live => all.Where(g => g.InScene && g.activeInHierarchy).ToList();
         public static GameObject Find(string name) => Live.FirstOrDefault(g => g.name == name);
         public static GameObject FindGameObjectWithTag(string tag) => Live.FirstOrDefault(g => g.tag == tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) => Live.Where(g => g.tag == tag).ToArray();

@@ -26,7 +26,7 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
         internal static T[] FindObjectsOfType<T>() where T : Object =>
-            GameObject.all.Where(g => g.activeInHierarchy && g.InScene).SelectMany(g => g.components.OfType<T>()).ToArray();
+            GameObject.Live.SelectMany(g => g.components.OfType<T>()).ToArray();
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             Copy(original, null, t => { t.position = position; t.rotation = rotation; });
