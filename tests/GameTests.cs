@@ -89,7 +89,7 @@ public class GameTests : Scene
         Assert.Equal(1, game.healthPotions);
         Assert.True(stored == null);
 
-        Box(Make("Dummy", 20, 0, "Player"), false);
+        PlayerBox(20);
         GameObject left = Potion(20);
         Engine.Frame();
         Assert.False(left == null);
@@ -103,8 +103,7 @@ public class GameTests : Scene
         Box(chest, true);
         Animator animator = Add<Animator>(chest);
         Add<OpenChest>(chest, c => { c.healthPotionPrefab = Prefab("Potion", "Potion"); c.numHealthPotions = 3; c.spawnDelay = 0.5f; });
-        GameObject player = Make("Player", 0, 0, "Player");
-        Box(player, false);
+        GameObject player = PlayerBox(0);
         Engine.Frame();
         Assert.True(animator.GetBool("isOpen"));
         Assert.Equal(1, Count("Potion"));
@@ -138,8 +137,7 @@ public class GameTests : Scene
     static void PanelTogglesInRange(GameObject shop, GameObject panel)
     {
         Box(shop, true, 2, 2);
-        GameObject player = Make("Player", 5, 0, "Player");
-        Box(player, false);
+        GameObject player = PlayerBox(5);
         Engine.Frame();
         Input.Press(KeyCode.E);
         Engine.Frame();
@@ -238,8 +236,7 @@ public class GameTests : Scene
     [Fact]
     public void PickUpFillsFirstFreeSlotAndStaysWhenFull()
     {
-        GameObject player = Make("Player", 0, 0, "Player");
-        Box(player, false);
+        GameObject player = PlayerBox(0);
         GameObject[] slots = { Make("Slot0"), Make("Slot1") };
         InventoryUI inventory = Add<InventoryUI>(player, i => { i.slots = slots; i.isFull = new[] { true, false }; });
         GameObject Item() { GameObject g = Make("Item", 5); Box(g, true); Add<PickUp>(g, p => p.itemButton = Prefab("Button", "Button")); return g; }
@@ -263,8 +260,7 @@ public class GameTests : Scene
         GameObject door = Make("Door");
         Box(door, true);
         Add<OpenDoor>(door, d => d.targetScene = "Level2");
-        GameObject player = Make("Player", 5, 0, "Player");
-        Box(player, false);
+        GameObject player = PlayerBox(5);
         Input.Press(KeyCode.E);
         Engine.Frame();
         Assert.Equal("", SceneManager.GetActiveScene().name);

@@ -24,5 +24,13 @@ public abstract class Scene
     protected static void Set(object script, string field, object value) =>
         script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, value);
 
+    // A Player-tagged object with a solid box and nothing else.
+    protected static GameObject PlayerBox(float x)
+    {
+        GameObject player = Scenes.Make("Player", x, 0, "Player");
+        Scenes.Box(player, false);
+        return player;
+    }
+
     protected static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
 }

@@ -133,14 +133,13 @@ namespace Photon.Pun
         {
             foreach (MonoBehaviour script in gameObject.components.OfType<MonoBehaviour>().ToList())
             {
-                MethodInfo method = script.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (method != null && !method.IsDefined(typeof(PunRPC)))
+                if (script.Method(methodName)?.IsDefined(typeof(PunRPC)) == false)
                 {
                     Debug.LogError("PhotonView: " + methodName + " is not marked [PunRPC].");
                 }
                 else
                 {
-                    method?.Invoke(script, BindingFlags.DoNotWrapExceptions, null, parameters, null);
+                    script.Send(methodName, parameters);
                 }
             }
         }

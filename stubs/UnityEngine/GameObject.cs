@@ -100,8 +100,7 @@ namespace UnityEngine
             Engine.Schedule(new Engine.Job { owner = this, method = methodName, at = Time.time + time, rate = repeatRate });
 
         // Unity's messages are called by name, private ones included.
-        internal void Send(string message, params object[] args) =>
-            GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                ?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null);
+        internal MethodInfo Method(string name) => GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        internal void Send(string message, params object[] args) => Method(message)?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null);
     }
 }
