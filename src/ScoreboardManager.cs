@@ -95,6 +95,7 @@ public class ScoreboardManager : MonoBehaviourPunCallbacks
         }
         playerScoreUI.Clear();
 
+        int remoteRow = 0; // Remote rows go one below another, under the local row
         foreach (var playerScore in playerScores)
         {
             Text scoreUI = Instantiate(scorePrefab, scoreboardContent);
@@ -105,7 +106,8 @@ public class ScoreboardManager : MonoBehaviourPunCallbacks
             }
             else
             {
-                scoreUI.rectTransform.anchoredPosition = new Vector2(0, -50);
+                remoteRow++;
+                scoreUI.rectTransform.anchoredPosition = new Vector2(0, -50 * remoteRow);
             }
             scoreUI.text = $"{playerScore.player.NickName}: {playerScore.score}";
             playerScoreUI.Add(scoreUI);

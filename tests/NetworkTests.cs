@@ -156,8 +156,11 @@ public class NetworkTests : Scene
         scores.AddKill(bob);
         scores.AddKill(bob);
         Assert.Equal(new[] { "Ann: 0", "Bob: 2" }, Rows());
+        scores.AddKill(PhotonServer.Join("Cy"));
+        Assert.Equal(new[] { "Ann: 0", "Bob: 2", "Cy: 1" }, Rows());
+        Assert.Equal(new[] { 0f, -50f, -100f }, GameObject.FindGameObjectsWithTag("Row").Select(r => r.GetComponent<Text>().rectTransform.anchoredPosition.y));
         PhotonServer.Leave(bob);
-        Assert.Equal(new[] { "Ann: 0" }, Rows());
+        Assert.Equal(new[] { "Ann: 0", "Cy: 1" }, Rows());
         view.RPC("SyncScores", RpcTarget.All, "1,x,1,3,9,4,7");
         Assert.Equal(new[] { "Ann: 3" }, Rows());
     }
