@@ -1,4 +1,5 @@
 using Photon.Pun;
+using Photon.Realtime;
 using UnityEngine;
 
 public class WeaponSpawner : MonoBehaviourPunCallbacks
@@ -11,9 +12,17 @@ public class WeaponSpawner : MonoBehaviourPunCallbacks
     private float spawnTimer;
 
     /// <summary>
-    /// Start runs once, so a client that becomes master later never starts spawning.
+    /// Only the master client spawns; a client that becomes master later starts in OnMasterClientSwitched.
     /// </summary>
     void Start()
+    {
+        if (PhotonNetwork.IsMasterClient)
+        {
+            InvokeRepeating("SpawnWeapon", 0f, spawnInterval);
+        }
+    }
+
+    public override void OnMasterClientSwitched(Player newMasterClient)
     {
         if (PhotonNetwork.IsMasterClient)
         {

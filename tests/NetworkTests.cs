@@ -129,13 +129,16 @@ public class NetworkTests : Scene
     }
 
     [Fact]
-    public void NonMasterSpawnsNoWeapons()
+    public void NonMasterSpawnsNoWeaponsUntilTheMasterLeaves()
     {
-        PhotonServer.AddRoom("Arena");
+        Room arena = PhotonServer.AddRoom("Arena");
         PhotonNetwork.JoinRoom("Arena");
         Spawner();
         Engine.Run(60);
         Assert.Equal(0, Count("Weapon"));
+        PhotonServer.Leave(arena.GetPlayer(1));
+        Engine.Run(30);
+        Assert.Equal(1, Count("Weapon"));
     }
 
     [Fact]

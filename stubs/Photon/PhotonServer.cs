@@ -31,10 +31,17 @@ namespace Photon.Pun
             return player;
         }
 
+        // A remote player leaves; when it was the master, the lowest actor left takes over.
         public static void Leave(Player player)
         {
-            PhotonNetwork.CurrentRoom.players.Remove(player.ActorNumber);
+            Room room = PhotonNetwork.CurrentRoom;
+            int master = room.MasterClientId;
+            room.players.Remove(player.ActorNumber);
             PhotonNetwork.Callback(c => c.OnPlayerLeftRoom(player));
+            if (room.MasterClientId != master)
+            {
+                PhotonNetwork.Callback(c => c.OnMasterClientSwitched(room.GetPlayer(room.MasterClientId)));
+            }
         }
 
         public static void Reset()

@@ -18,7 +18,7 @@ namespace Photon.Pun
         public static Player LocalPlayer { get; internal set; } = new Player();
         public static Room CurrentRoom { get; internal set; }
         public static string NickName { get => LocalPlayer.NickName; set => LocalPlayer.NickName = value; }
-        public static bool IsMasterClient => CurrentRoom != null && CurrentRoom.players.Keys.Min() == LocalPlayer.ActorNumber;
+        public static bool IsMasterClient => CurrentRoom != null && CurrentRoom.MasterClientId == LocalPlayer.ActorNumber;
         internal static bool inLobby;
 
         // Stand-in only: the prefabs that a Resources folder would hold, by name.
@@ -158,5 +158,6 @@ namespace Photon.Pun
         public virtual void OnJoinRoomFailed(short returnCode, string message) { }
         public virtual void OnPlayerEnteredRoom(Player newPlayer) { }
         public virtual void OnPlayerLeftRoom(Player otherPlayer) { }
+        public virtual void OnMasterClientSwitched(Player newMasterClient) { }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for Photon Realtime (Photon.Realtime) and Photon's Hashtable (ExitGames.Client.Photon): the players,
 // rooms and settings that the scripts read.
 using System.Collections.Generic;
+using System.Linq;
 using ExitGames.Client.Photon;
 using Photon.Pun;
 
@@ -35,6 +36,8 @@ namespace Photon.Realtime
         int nextActorNumber = 1;
 
         internal Room(string name) : base(name) { }
+
+        public int MasterClientId => players.Keys.Min(); // the lowest actor number still in the room
 
         public Player GetPlayer(int id) => players.TryGetValue(id, out Player player) ? player : null;
 
