@@ -36,8 +36,6 @@ public class MiniBossMovement : MonoBehaviour
 
     void Update()
     {
-        Vector2 point = currentPoint.position - transform.position;
-
         // Velocity is +x toward pointB and -x toward pointA, so pointB must lie to the right of
         // pointA. Flip only mirrors the sprite.
         if (currentPoint == pointB.transform)
