@@ -11,7 +11,6 @@ public class Projectile : MonoBehaviour
     /// Counts down per instance; 2 s at speed 10 gives 20 units of range.
     /// </summary>
     public float lifespan = 2f;
-    private CharacterController2D player;
 
     /// <summary>
     /// Direction is transform.right, so the spawner must set the rotation to aim it.
